@@ -134,8 +134,6 @@ namespace GameStore.Stubs
                     return "'" + text.Replace("'", "''") + "'";
                 case byte[] bytes:
                     return "X'" + Convert.ToHexString(bytes) + "'";
-                case Guid guid:
-                    return "X'" + Convert.ToHexString(guid.ToByteArray()) + "'";
                 default:
                     return Convert.ToString(value, CultureInfo.InvariantCulture);
             }

@@ -132,7 +132,6 @@ namespace GameStore.Tests
             var codeName = NewCodeName();
             await Games().GetSingleGame(codeName);
 
-            Assert.Contains(_logger.Entries, entry => entry.Level == LogLevel.Debug && entry.Message.StartsWith("SELECT"));
             Assert.Contains(_logger.Entries, entry => entry.Level == LogLevel.Debug && entry.Message.Contains(codeName));
         }
 

@@ -11,6 +11,8 @@ namespace GameStore.Migrations.GameStoreContextMigrations
             // automatic migration.
             AutomaticMigrationsEnabled = true;
             MigrationsDirectory = @"GameStore\Migrations\GameStoreContextMigrations";
+
+            AutomaticMigrationDataLossAllowed = true;
         }
     }
 }
