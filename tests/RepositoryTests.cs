@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data.Entity.Infrastructure;
 using System.Data.Entity.Migrations;
 using System.Data.Entity.Validation;
-using System.Linq;
 using System.Threading.Tasks;
 using AutoMapper;
 using GameStore.Entities.Configuration;
