@@ -142,10 +142,12 @@ namespace GameStore.Stubs
         private static string Names(IEnumerable<string> names) => string.Join(", ", names.Select(Quote));
 
         // SQLite has no dbo schema.
-        private static string Name(string name) => Quote(name.Substring(name.IndexOf('.') + 1));
+        private static string Unqualified(string name) => name.Substring(name.IndexOf('.') + 1);
+
+        private static string Name(string name) => Quote(Unqualified(name));
 
         // Index names are database-wide in SQLite, so the table name goes in front.
-        private static string IndexName(string table, string index) => Quote(table.Substring(table.IndexOf('.') + 1) + "_" + index);
+        private static string IndexName(string table, string index) => Quote(Unqualified(table) + "_" + index);
 
         private static string Quote(string name) => "[" + name + "]";
     }
