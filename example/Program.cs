@@ -24,8 +24,8 @@ new DbMigrator(new GamersContextConfiguration { TargetDatabase = database }).Upd
 using var loggerFactory = LoggerFactory.Create(logging => logging.AddConsole().SetMinimumLevel(LogLevel.Debug));
 var options = Options.Create(new ConnectionOptions { ConnectionString = connectionString });
 var mapper = new MapperConfiguration(EntitiesMapperConfiguration.InitialializeMappings).CreateMapper();
-var developers = new GameDevelopersRepository(options);
-var games = new GameStoreRepository(options, loggerFactory.CreateLogger<IGameStoreRepository>(), mapper);
+using var developers = new GameDevelopersRepository(options);
+using var games = new GameStoreRepository(options, loggerFactory.CreateLogger<IGameStoreRepository>(), mapper);
 
 var developer = await developers.GetSingleDeveloper("north-studio")
                 ?? await developers.AddDeveloper(new Developer { CodeName = "north-studio", DisplayName = "North Studio" });

@@ -54,6 +54,10 @@ namespace GameStore.Tests
             Assert.Equal("Added", found.DisplayName);
             Assert.Null(await Developers().GetSingleDeveloper(NewCodeName()));
             Assert.Contains(await Developers().GetAllDevelopers(), developer => developer.Id == added.Id);
+
+            var disposed = Developers();
+            Assert.IsAssignableFrom<IDisposable>(disposed).Dispose();
+            await Assert.ThrowsAsync<InvalidOperationException>(() => disposed.GetAllDevelopers());
         }
 
         [Fact]
@@ -123,6 +127,10 @@ namespace GameStore.Tests
             var listed = Assert.Single(await Games().GetAllGames(), game => game.Id == stored.Id);
             Assert.Equal(typeof(Game), listed.GetType());
             Assert.Equal((stored.CodeName, stored.DisplayName, stored.Price), (listed.CodeName, listed.DisplayName, listed.Price));
+
+            var disposed = Games();
+            Assert.IsAssignableFrom<IDisposable>(disposed).Dispose();
+            await Assert.ThrowsAsync<InvalidOperationException>(() => disposed.GetAllGames());
         }
 
         [Fact]

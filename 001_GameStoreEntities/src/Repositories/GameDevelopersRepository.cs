@@ -13,7 +13,7 @@ namespace GameStore.Entities.Repositories
     /// Each repository opens its own context from the configured connection string, so developers
     /// added here are tracked separately from the game repository's context.
     /// </summary>
-    public class GameDevelopersRepository : IGameDevelopersRepository
+    public class GameDevelopersRepository : IGameDevelopersRepository, IDisposable
     {
         private GameStoreContext _context;
 
@@ -50,6 +50,11 @@ namespace GameStore.Entities.Repositories
             var developers = await _context.Developers.ToArrayAsync();
 
             return developers;
+        }
+
+        public void Dispose()
+        {
+            _context.Dispose();
         }
     }
 }

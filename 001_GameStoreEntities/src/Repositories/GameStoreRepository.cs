@@ -15,7 +15,7 @@ namespace GameStore.Entities.Repositories
     /// <summary>
     /// Stores games as GameWrapper rows and hands out plain Game records for listings.
     /// </summary>
-    public class GameStoreRepository : IGameStoreRepository
+    public class GameStoreRepository : IGameStoreRepository, IDisposable
     {
         private GameStoreContext _storeContext;
         private IMapper _mapper;
@@ -102,6 +102,11 @@ namespace GameStore.Entities.Repositories
             IEnumerable<GameWrapper> wrappers = await _storeContext.Games.ToArrayAsync();
 
             return _mapper.Map<IEnumerable<GameWrapper>, IEnumerable<Game>>(wrappers);
+        }
+
+        public void Dispose()
+        {
+            _storeContext.Dispose();
         }
     }
 }
