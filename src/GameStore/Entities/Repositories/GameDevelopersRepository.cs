@@ -26,10 +26,8 @@ namespace GameStore.Entities.Repositories
         {
             // CodeName has a unique index, so at most one row matches; SingleOrDefaultAsync
             // returns null when none does.
-            var foundDeveloper = await _context.Developers.Where(developer => developer.CodeName == codeName)
-                                                          .SingleOrDefaultAsync();
-
-            return foundDeveloper;
+            return await _context.Developers.Where(developer => developer.CodeName == codeName)
+                                            .SingleOrDefaultAsync();
         }
 
         public async Task<Developer> AddDeveloper(Developer developer)
@@ -47,9 +45,7 @@ namespace GameStore.Entities.Repositories
 
         public async Task<Developer[]> GetAllDevelopers()
         {
-            var developers = await _context.Developers.ToArrayAsync();
-
-            return developers;
+            return await _context.Developers.ToArrayAsync();
         }
 
         public void Dispose()

@@ -88,12 +88,10 @@ namespace GameStore.Entities.Repositories
         {
             // Developer and Awards are loaded eagerly so the result is complete without a later
             // query.
-            var foundGame = await _storeContext.Games.Include(wrapper => wrapper.Developer)
-                                                     .Include(wrapper => wrapper.Awards)
-                                                     .Where(game => game.CodeName == codeName)
-                                                     .SingleOrDefaultAsync();
-
-            return foundGame;
+            return await _storeContext.Games.Include(wrapper => wrapper.Developer)
+                                            .Include(wrapper => wrapper.Awards)
+                                            .Where(game => game.CodeName == codeName)
+                                            .SingleOrDefaultAsync();
         }
 
         public async Task<IEnumerable<Game>> GetAllGames()
